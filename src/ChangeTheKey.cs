@@ -38,7 +38,7 @@ public class ChangeTheKey : MonoBehaviour
     private void SendKey(){
         if(!gameOverShow){
             // Tells NewPlaceIns to move its object to a new random spot.
-            changePosition = true;
+            KeysToShow.changePosition = true;
             keySelected = keys[Random.Range(0, keys.Count)];
             GameObject[] f = GameObject.FindGameObjectsWithTag("KeysTag");
 

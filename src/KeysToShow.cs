@@ -85,7 +85,7 @@ public class KeysToShow : MonoBehaviour
         scoreText.text = "Score: " + percentageTotalWeir + "%" ;
 
         if(keyInGameTwo == null && keyInGameOne == null){
-            return;
+            // No key on screen, so there is nothing to verify; the checks below still run.
         }else if(Input.anyKey && !Input.GetMouseButton(0) && !Input.GetMouseButton(1)){
             VerifyRight();
 
@@ -98,12 +98,12 @@ public class KeysToShow : MonoBehaviour
             gameOverShow = true;
         }
 
-        // Handles a timeout from KeyScript by collapsing the first villager, then clears the flag.
+        // Handles a timeout from KeyScript by collapsing the first villager; ADDALL, which updates
+        // after this, counts the miss and clears the flag.
         if(youWrong){
             anim = father.GetChild(0).GetComponent<Animator>();
             anim.SetBool("GO", true);
             Destroy(father.GetChild(0).gameObject, 4f);
-            youWrong = false;
         }
     }
 

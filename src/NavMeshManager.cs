@@ -1,4 +1,6 @@
 using UnityEngine;
+using UnityEngine.AI;
+using UnityEngine.Profiling;
 
 public class NavMeshManager : MonoBehaviour
 {
