@@ -18,7 +18,7 @@ namespace UnityEngine
         public static int activeScene;
         public static int sceneToLoad = -1;
         private static List<(Component owner, float time, Action run)> timers = new List<(Component, float, Action)>();
-        private static List<(GameObject obj, float time)> doomed = new List<(GameObject, float)>();
+        public static List<(GameObject obj, float time)> doomed = new List<(GameObject, float)>();
 
         //Methods
         public static void Frame(float deltaTime){
@@ -26,7 +26,7 @@ namespace UnityEngine
             Time.time += deltaTime;
             foreach (GameObject o in objects.ToArray()){
                 foreach (Component c in o.components.ToArray()){
-                    if(!o.activeInHierarchy || o.destroyed){
+                    if(!o.activeInHierarchy){
                         break;
                     }
                     if(!c.started){
@@ -85,10 +85,6 @@ namespace UnityEngine
             }
         }
 
-        public static void Destroy(GameObject obj, float delay){
-            doomed.Add((obj, Time.time + delay));
-        }
-
         private static void Remove(GameObject obj){
             if(obj.destroyed){
                 return;
@@ -118,7 +114,7 @@ namespace UnityEngine
         }
 
         public static void Destroy(GameObject obj, float delay = 0){
-            Engine.Destroy(obj, delay);
+            Engine.doomed.Add((obj, Time.time + delay));
         }
 
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation){
@@ -127,9 +123,7 @@ namespace UnityEngine
             copy.transform.position = position;
             copy.transform.rotation = rotation;
             foreach (Component c in original.components.Where(c => !(c is Transform))){
-                Component clone = c.CopyTo(copy);
-                copy.components.Add(clone);
-                Engine.Call(clone, "Awake");
+                copy.Attach(c.Copy());
             }
             return copy;
         }
@@ -165,7 +159,10 @@ namespace UnityEngine
         }
 
         public T AddComponent<T>() where T : Component, new(){
-            T c = new T();
+            return (T)Attach(new T());
+        }
+
+        public Component Attach(Component c){
             c.gameObject = this;
             components.Add(c);
             Engine.Call(c, "Awake");
@@ -200,10 +197,8 @@ namespace UnityEngine
             return gameObject.GetComponent<T>();
         }
 
-        public Component CopyTo(GameObject obj){
-            Component c = (Component)MemberwiseClone();
-            c.gameObject = obj;
-            return c;
+        public Component Copy(){
+            return (Component)MemberwiseClone();
         }
     }
 
