@@ -31,22 +31,23 @@ public class Program
             if(keys.Count == 0 && lines.TryTake(out string line)){
                 Button button = UnityEngine.Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.name == line);
                 if(button != null){
-                    Input.anyKey = Input.mouseButtons[0] = true;
+                    Input.anyKey = Input.anyKeyDown = Input.mouseButtons[0] = true;
                     button.onClick();
                 } else {
                     line.ToList().ForEach(keys.Enqueue);
                 }
             }
             if(!Input.anyKey && keys.Count > 0){
-                Input.anyKey = true;
+                Input.anyKey = Input.anyKeyDown = true;
                 Input.inputString = keys.Dequeue().ToString();
             }
             Engine.Frame(0.05f);
-            Input.anyKey = Input.mouseButtons[0] = false;
+            Input.anyKey = Input.anyKeyDown = Input.mouseButtons[0] = false;
             Input.inputString = "";
             string scene = "[" + SceneManager.GetActiveScene().buildIndex + "]"
                 + string.Concat(UnityEngine.Object.FindObjectsOfType<Text>().Select(t => " " + t.text))
                 + string.Concat(UnityEngine.Object.FindObjectsOfType<Button>().Select(b => " [" + b.name + "]"))
+                + string.Concat(UnityEngine.Object.FindObjectsOfType<Animator>().Select(a => a.GetBool("GO") ? " _" : " i"))
                 + string.Concat(GameObject.FindGameObjectsWithTag("KeysTag").Select(k => " <" + k.name.Replace("(Clone)", "") + ">"));
             if(scene != shown){
                 Console.WriteLine(shown = scene);

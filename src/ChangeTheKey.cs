@@ -21,6 +21,7 @@ public class ChangeTheKey : MonoBehaviour
     //Unity Methods
     private void Awake(){
         gameOverShow = false;
+        percentageTotalWeir = 0f;
     }
 
     private void Start(){
@@ -32,7 +33,7 @@ public class ChangeTheKey : MonoBehaviour
         keySelected = keys[Random.Range(0, keys.Count)];
         // Instantiated prefabs are named with a "(Clone)" suffix, so this looks for a live copy of
         // the chosen key.
-        exist = GameObject.Find(keySelected + "(Clone)");
+        exist = GameObject.Find(keySelected.name + "(Clone)");
     }
 
     private void SendKey(){
@@ -44,7 +45,7 @@ public class ChangeTheKey : MonoBehaviour
 
             if(exist != null){
                 keySelected = keys[Random.Range(0, keys.Count)];
-                exist = GameObject.Find(keySelected + "(Clone)");
+                exist = GameObject.Find(keySelected.name + "(Clone)");
             } else if(f.Length < 2) {
                 keyInGame = Instantiate(keySelected, instanPosition.position, Quaternion.identity) as GameObject;
                 keyInGame.transform.parent = transform;
@@ -67,7 +68,7 @@ public class ChangeTheKey : MonoBehaviour
 
         if(keyInGame == null){
             return;
-        }else if(Input.anyKey && !Input.GetMouseButton(0) && !Input.GetMouseButton(1)){
+        }else if(Input.anyKeyDown && !Input.GetMouseButton(0) && !Input.GetMouseButton(1)){
             VerifyRight();
 
         } else {
@@ -77,9 +78,8 @@ public class ChangeTheKey : MonoBehaviour
 
     private void VerifyRight(){
         GameObject[] f = GameObject.FindGameObjectsWithTag("KeysTag");
+        bool hit = false;
 
-        // Every key on screen that does not match counts as a wrong guess, so one press with two
-        // keys shown can add two misses.
         foreach (GameObject k in f)
         {
             // Input.inputString holds only this frame's typed characters; adding "(Clone)" makes
@@ -87,15 +87,18 @@ public class ChangeTheKey : MonoBehaviour
             string pressedKey = Input.inputString + "(Clone)";
             Debug.Log("I: " + k.name + " NameKey: " + pressedKey + " Input: " + Input.inputString);
             if(pressedKey.Equals(k.gameObject.name)){
+                hit = true;
                 percentageTotalWeir += 1;
                 Destroy(k.gameObject);
-            } else {
-                wrong++;
-                // Uses equality, so game over is raised only on the press that reaches exactly
-                // three misses.
-                if(wrong == 3){
-                    gameOverShow = true;
-                }
+            }
+        }
+        // A press that matches no key on screen counts as one wrong guess.
+        if(!hit){
+            wrong++;
+            // Uses equality, so game over is raised only on the press that reaches exactly
+            // three misses.
+            if(wrong == 3){
+                gameOverShow = true;
             }
         }
     }

@@ -14,9 +14,8 @@ public class KeyScript : MonoBehaviour
         yield return new WaitForSeconds(timeInGame);
 
         Destroy(gameObject);
-        // A timeout always counts as a miss and frees slot one if it is taken, otherwise slot two,
-        // whichever slot the key was really in.
-        if(KeysToShow.busyOne){
+        // A timeout always counts as a miss and frees the slot the key was in.
+        if(gameObject == KeysToShow.keyInGameOne){
             KeysToShow.youWrong = true;
             KeysToShow.busyOne = false;
         } else {

@@ -12,7 +12,7 @@ public class KeysToShow : MonoBehaviour
     public Transform instanPositionOne;
     public Transform instanPositionTwo;
     private GameObject keySelected;
-    private GameObject keyInGameOne;
+    public static GameObject keyInGameOne;
     private GameObject keyInGameTwo;
     private GameObject exist;
     private GameObject keySelectedSprite;
@@ -86,7 +86,7 @@ public class KeysToShow : MonoBehaviour
 
         if(keyInGameTwo == null && keyInGameOne == null){
             // No key on screen, so there is nothing to verify; the checks below still run.
-        }else if(Input.anyKey && !Input.GetMouseButton(0) && !Input.GetMouseButton(1)){
+        }else if(Input.anyKeyDown && !Input.GetMouseButton(0) && !Input.GetMouseButton(1)){
             VerifyRight();
 
         }
@@ -98,25 +98,29 @@ public class KeysToShow : MonoBehaviour
             gameOverShow = true;
         }
 
-        // Handles a timeout from KeyScript by collapsing the first villager; ADDALL, which updates
-        // after this, counts the miss and clears the flag.
-        if(youWrong){
+        // Handles a timeout from KeyScript by collapsing the first villager, moved last so the next
+        // miss takes one still standing; ADDALL, which updates after this, counts the miss and
+        // clears the flag.
+        if(youWrong && father.childCount > 0){
             anim = father.GetChild(0).GetComponent<Animator>();
             anim.SetBool("GO", true);
             Destroy(father.GetChild(0).gameObject, 4f);
+            father.GetChild(0).SetAsLastSibling();
         }
     }
 
     private void VerifyRight(){
         GameObject[] f = GameObject.FindGameObjectsWithTag("KeysTag");
+        bool hit = false;
 
         for (int i = 0; i < f.Length; i++)
         {
             string pressedKey = Input.inputString + "(Clone)";
             Debug.Log("I: " + i + " NameKey: " + pressedKey + " Input: " + Input.inputString);
             if(pressedKey.Equals(f[i].name)){
-                // Frees slot one if it is busy, no matter which slot held the matched key.
-                if(busyOne){
+                hit = true;
+                // Frees the slot that held the matched key.
+                if(f[i] == keyInGameOne){
                     busyOne = false;
                 } else{
                     busyTwo = false;
@@ -131,12 +135,15 @@ public class KeysToShow : MonoBehaviour
                 } else {
                     end = true;
                 }
-            } else if(father.childCount > 0){
-                anim = father.GetChild(0).GetComponent<Animator>();
-                anim.SetBool("GO", true);
-                Destroy(father.GetChild(0).gameObject, 4f);
             }
             Debug.Log("FatherSum: " + father.childCount);
+        }
+        // A press that matches no key on screen collapses one villager, moved last like a timeout's.
+        if(!hit && father.childCount > 0){
+            anim = father.GetChild(0).GetComponent<Animator>();
+            anim.SetBool("GO", true);
+            Destroy(father.GetChild(0).gameObject, 4f);
+            father.GetChild(0).SetAsLastSibling();
         }
     }
 }

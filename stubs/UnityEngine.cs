@@ -238,6 +238,11 @@ namespace UnityEngine
             return children[index];
         }
 
+        public void SetAsLastSibling(){
+            parentTransform.children.Remove(this);
+            parentTransform.children.Add(this);
+        }
+
         public void Translate(float x, float y, float z){
             position = new Vector3(position.x + x, position.y + y, position.z + z);
         }
@@ -317,6 +322,7 @@ namespace UnityEngine
     public static class Input
     {
         public static bool anyKey;
+        public static bool anyKeyDown;
         public static string inputString = "";
         public static bool[] mouseButtons = new bool[3];
 

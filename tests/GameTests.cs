@@ -25,14 +25,15 @@ public class GameTests
         }
     }
 
-    // A key press is one frame, the next frame shows what it did.
+    // A key goes down in one frame and is still held in the next, which shows what it did.
     private static void Press(string key){
-        Input.anyKey = true;
+        Input.anyKey = Input.anyKeyDown = true;
         Input.inputString = key;
         Engine.Frame(0.05f);
-        Input.anyKey = false;
+        Input.anyKeyDown = false;
         Input.inputString = "";
         Engine.Frame(0.05f);
+        Input.anyKey = false;
     }
 
     private static void Click(string button){
@@ -49,6 +50,17 @@ public class GameTests
             Engine.Frame(0.05f);
         }
         return Keys()[0];
+    }
+
+    // Plays the game again until a second key shows beside the first, with another letter, while
+    // the first has a few frames left.
+    private static GameObject[] TwoKeys(){
+        do {
+            Load(2);
+            NextKey();
+            Run(2.8f);
+        } while(Keys().Length < 2 || Letter(Keys()[0]) == Letter(Keys()[1]));
+        return Keys();
     }
 
     private static string Letter(GameObject key){
@@ -101,6 +113,12 @@ public class GameTests
         Assert.Equal(y + 0.3f, water.position.y, 3);
         Run(3.5f);
         Assert.False(Indios().GetChild(0).GetComponent<Animator>().GetBool("GO"));
+
+        Press(Letter(TwoKeys().First(k => k != KeysToShow.keyInGameOne)));
+        Assert.Single(Keys());
+        Assert.True(KeysToShow.busyOne);
+        Assert.False(KeysToShow.busyTwo);
+        Assert.DoesNotContain(Indios().children, t => t.GetComponent<Animator>().GetBool("GO"));
     }
 
     [Fact]
@@ -108,9 +126,13 @@ public class GameTests
         Load(2);
         NextKey();
         Transform first = Indios().GetChild(0);
+        Transform second = Indios().GetChild(1);
         Press("1");
         Assert.True(first.GetComponent<Animator>().GetBool("GO"));
-        Run(3.9f);
+        Assert.False(second.GetComponent<Animator>().GetBool("GO"));
+        Press("2");
+        Assert.True(second.GetComponent<Animator>().GetBool("GO"));
+        Run(3.8f);
         Assert.False(first == null);
         Run(0.2f);
         Assert.True(first == null);
@@ -120,12 +142,31 @@ public class GameTests
     public void KeyLeftAloneTimesOutAndCostsAnIndio(){
         Load(2);
         GameObject key = NextKey();
+        Transform first = Indios().GetChild(0);
+        Transform second = Indios().GetChild(1);
         StringWriter log = new StringWriter();
         System.Console.SetOut(log);
         Run(3.2f);
         Assert.True(key == null);
-        Assert.True(Indios().GetChild(0).GetComponent<Animator>().GetBool("GO"));
+        Assert.True(first.GetComponent<Animator>().GetBool("GO"));
         Assert.Contains("W: 1", log.ToString());
+        NextKey();
+        Press("1");
+        Assert.True(second.GetComponent<Animator>().GetBool("GO"));
+
+        // The key in slot two times out while a newer key holds slot one.
+        GameObject two;
+        do {
+            two = TwoKeys().First(k => k != KeysToShow.keyInGameOne);
+            Press(Letter(KeysToShow.keyInGameOne));
+            while(two != null && Keys().Length < 2){
+                Engine.Frame(0.05f);
+            }
+        } while(two == null);
+        while(two != null){
+            Engine.Frame(0.05f);
+        }
+        Assert.True(KeysToShow.busyOne);
     }
 
     [Fact]
@@ -215,18 +256,22 @@ public class GameTests
     [Fact]
     public void PracticeScoresAHitAndEndsOnTheThirdMiss(){
         Load(3);
-        ChangeTheKey.percentageTotalWeir = 0;
-        GameObject key = NextKey();
-        Press(Letter(key));
+        while(Keys().Length < 2 || Letter(Keys()[0]) == Letter(Keys()[1])){
+            Engine.Frame(0.05f);
+        }
+        Press(Letter(Keys()[0]));
         Assert.Equal("Score: 1%", Shown("Score"));
-        NextKey();
         Press("1");
         Press("1");
+        Assert.False(ChangeTheKey.gameOverShow);
         Press("1");
         Run(3.1f);
         Assert.Empty(Keys());
         Run(3);
         Assert.Empty(Keys());
+        Load(3);
+        Engine.Frame(0.05f);
+        Assert.Equal("Score: 0%", Shown("Score"));
     }
 
     [Fact]
