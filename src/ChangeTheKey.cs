@@ -47,7 +47,7 @@ public class ChangeTheKey : MonoBehaviour
                 keySelected = keys[Random.Range(0, keys.Count)];
                 exist = GameObject.Find(keySelected.name + "(Clone)");
             } else if(f.Length < 2) {
-                keyInGame = Instantiate(keySelected, instanPosition.position, Quaternion.identity) as GameObject;
+                keyInGame = Instantiate(keySelected, instanPosition.position, Quaternion.identity);
                 keyInGame.transform.parent = transform;
                 // The integer overload of Random.Range excludes the max, so the delay is only ever
                 // 2 or 3 seconds.
@@ -86,10 +86,10 @@ public class ChangeTheKey : MonoBehaviour
             // it match the spawned object's name, e.g. "a" becomes "a(Clone)".
             string pressedKey = Input.inputString + "(Clone)";
             Debug.Log("I: " + k.name + " NameKey: " + pressedKey + " Input: " + Input.inputString);
-            if(pressedKey.Equals(k.gameObject.name)){
+            if(pressedKey.Equals(k.name)){
                 hit = true;
                 percentageTotalWeir += 1;
-                Destroy(k.gameObject);
+                Destroy(k);
             }
         }
         // A press that matches no key on screen counts as one wrong guess.
@@ -120,10 +120,10 @@ public class ChangeTheKey : MonoBehaviour
 
         foreach (GameObject k in f)
         {
-            if(Input.inputString.Equals(k.gameObject.name)){
+            if(Input.inputString.Equals(k.name)){
                 Debug.Log("Destruiu todos.");
                 percentageTotalWeir += 1;
-                Destroy(k.gameObject);
+                Destroy(k);
             }
         }
     }

@@ -18,8 +18,8 @@ public class GreenManager : MonoBehaviour
         // Only swaps a dry tree once the reservoir passes 20; after a swap it waits 4 seconds,
         // otherwise it checks again every 2.
         if(transform.childCount > 0 && transform.GetChild(0).tag.Equals("DryTree") && KeysToShow.percentageTotalWeir > 20){
-            instanTree = Instantiate(newTree, transform.GetChild(0).position, Quaternion.Euler(270, 0, 0)) as GameObject;
-            instanTree.transform.parent = fatherOfTree.transform;
+            instanTree = Instantiate(newTree, transform.GetChild(0).position, Quaternion.Euler(270, 0, 0));
+            instanTree.transform.parent = fatherOfTree;
             // The new tree goes under fatherOfTree, so the dry tree is destroyed and child 0 moves
             // on to the next sibling.
             Destroy(transform.GetChild(0).gameObject);

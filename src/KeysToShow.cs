@@ -52,13 +52,13 @@ public class KeysToShow : MonoBehaviour
             if(f.Length < 2){
                 if(!busyOne){
                     keySelected = keys[Random.Range(0, keys.Count)];
-                    keyInGameOne = Instantiate(keySelected, instanPositionOne.position, Quaternion.Euler(40, 0, 0)) as GameObject;
+                    keyInGameOne = Instantiate(keySelected, instanPositionOne.position, Quaternion.Euler(40, 0, 0));
                     keyInGameOne.transform.parent = transform;
                     busyOne = true;
                     Debug.Log("First");
                 }else{
                     keySelected = keys[Random.Range(0, keys.Count)];
-                    keyInGameTwo = Instantiate(keySelected, instanPositionTwo.position, Quaternion.Euler(40, 0, 0)) as GameObject;
+                    keyInGameTwo = Instantiate(keySelected, instanPositionTwo.position, Quaternion.Euler(40, 0, 0));
                     keyInGameTwo.transform.parent = transform;
 
                     busyTwo = true;
@@ -127,7 +127,7 @@ public class KeysToShow : MonoBehaviour
                 }
                 // Each hit adds 2, so 38 hits reach 76% and pass the 75% success mark.
                 percentageTotalWeir += 2;
-                Destroy(f[i].gameObject);
+                Destroy(f[i]);
                 // The water rises 0.3 per hit while below 100; reaching 100 ends the game.
                 if(percentageTotalWeir < 100){
                     waterPlane.transform.position = new Vector2(waterPlane.transform.position.x ,waterPlane.transform.position.y + 0.3f);
