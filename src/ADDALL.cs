@@ -2,15 +2,15 @@ using UnityEngine;
 
 public class ADDALL : MonoBehaviour
 {
-    private int w;
+    private int misses;
 
     //Unity Methods
     private void Update(){
         // Counts each miss or timeout flag once, then clears it so one event is counted only once.
         if(KeysToShow.youWrong){
-            w++;
+            misses++;
             KeysToShow.youWrong = false;
-            Debug.Log("W: " + w);
+            Debug.Log("W: " + misses);
         }
     }
 }

@@ -41,12 +41,12 @@ public class ChangeTheKey : MonoBehaviour
             // Tells NewPlaceIns to move its object to a new random spot.
             KeysToShow.changePosition = true;
             keySelected = keys[Random.Range(0, keys.Count)];
-            GameObject[] f = GameObject.FindGameObjectsWithTag("KeysTag");
+            GameObject[] keysOnScreen = GameObject.FindGameObjectsWithTag("KeysTag");
 
             if(exist != null){
                 keySelected = keys[Random.Range(0, keys.Count)];
                 exist = GameObject.Find(keySelected.name + "(Clone)");
-            } else if(f.Length < 2) {
+            } else if(keysOnScreen.Length < 2) {
                 keyInGame = Instantiate(keySelected, instanPosition.position, Quaternion.identity);
                 keyInGame.transform.parent = transform;
                 // The integer overload of Random.Range excludes the max, so the delay is only ever
@@ -55,10 +55,10 @@ public class ChangeTheKey : MonoBehaviour
             }
         } else {
             // After game over every remaining key is cleared and no further call is scheduled.
-            GameObject[] g = GameObject.FindGameObjectsWithTag("KeysTag");
-            for (int i = 0; i < g.Length; i++)
+            GameObject[] keysOnScreen = GameObject.FindGameObjectsWithTag("KeysTag");
+            for (int i = 0; i < keysOnScreen.Length; i++)
             {
-                    Destroy(g[i]);
+                    Destroy(keysOnScreen[i]);
             }
         }    
     }
@@ -77,10 +77,10 @@ public class ChangeTheKey : MonoBehaviour
     }
 
     private void VerifyRight(){
-        GameObject[] f = GameObject.FindGameObjectsWithTag("KeysTag");
+        GameObject[] keysOnScreen = GameObject.FindGameObjectsWithTag("KeysTag");
         bool hit = false;
 
-        foreach (GameObject k in f)
+        foreach (GameObject k in keysOnScreen)
         {
             // Input.inputString holds only this frame's typed characters; adding "(Clone)" makes
             // it match the spawned object's name, e.g. "a" becomes "a(Clone)".
@@ -116,9 +116,9 @@ public class ChangeTheKey : MonoBehaviour
     }
 
     private void VerifyFinal(){
-        GameObject[] f = GameObject.FindGameObjectsWithTag("KeysTag");
+        GameObject[] keysOnScreen = GameObject.FindGameObjectsWithTag("KeysTag");
 
-        foreach (GameObject k in f)
+        foreach (GameObject k in keysOnScreen)
         {
             if(Input.inputString.Equals(k.name)){
                 Debug.Log("Destruiu todos.");

@@ -10,11 +10,11 @@ public class GreenManager : MonoBehaviour
 
     // Start is called before the first frame update
     private void Start(){
-        Test();
+        SwapDryTree();
     }
 
     //Methods
-    private void Test(){
+    private void SwapDryTree(){
         // Only swaps a dry tree once the reservoir passes 20; after a swap it waits 4 seconds,
         // otherwise it checks again every 2.
         if(transform.childCount > 0 && transform.GetChild(0).tag.Equals("DryTree") && KeysToShow.percentageTotalWeir > 20){
@@ -23,9 +23,9 @@ public class GreenManager : MonoBehaviour
             // The new tree goes under fatherOfTree, so the dry tree is destroyed and child 0 moves
             // on to the next sibling.
             Destroy(transform.GetChild(0).gameObject);
-            Invoke("Test", 4f);
+            Invoke("SwapDryTree", 4f);
         } else {
-            Invoke("Test", 2f);
+            Invoke("SwapDryTree", 2f);
         }
     }
 }

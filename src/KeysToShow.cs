@@ -45,11 +45,11 @@ public class KeysToShow : MonoBehaviour
 
     private void SendKey(){
         if(!gameOverShow){
-            GameObject[] f = GameObject.FindGameObjectsWithTag("KeysTag");
+            GameObject[] keysOnScreen = GameObject.FindGameObjectsWithTag("KeysTag");
 
             // Two slots at most; the first spawn takes slot one and any later one goes to slot
             // two.
-            if(f.Length < 2){
+            if(keysOnScreen.Length < 2){
                 if(!busyOne){
                     keySelected = keys[Random.Range(0, keys.Count)];
                     keyInGameOne = Instantiate(keySelected, instanPositionOne.position, Quaternion.Euler(40, 0, 0));
@@ -72,10 +72,10 @@ public class KeysToShow : MonoBehaviour
 
         } else {
             // On game over every key is destroyed and the loop stops rescheduling.
-            GameObject[] g = GameObject.FindGameObjectsWithTag("KeysTag");
-            for (int i = 0; i < g.Length; i++)
+            GameObject[] keysOnScreen = GameObject.FindGameObjectsWithTag("KeysTag");
+            for (int i = 0; i < keysOnScreen.Length; i++)
             {
-                    Destroy(g[i]);
+                    Destroy(keysOnScreen[i]);
             }
         }    
     }
@@ -110,24 +110,24 @@ public class KeysToShow : MonoBehaviour
     }
 
     private void VerifyRight(){
-        GameObject[] f = GameObject.FindGameObjectsWithTag("KeysTag");
+        GameObject[] keysOnScreen = GameObject.FindGameObjectsWithTag("KeysTag");
         bool hit = false;
 
-        for (int i = 0; i < f.Length; i++)
+        for (int i = 0; i < keysOnScreen.Length; i++)
         {
             string pressedKey = Input.inputString + "(Clone)";
             Debug.Log("I: " + i + " NameKey: " + pressedKey + " Input: " + Input.inputString);
-            if(pressedKey.Equals(f[i].name)){
+            if(pressedKey.Equals(keysOnScreen[i].name)){
                 hit = true;
                 // Frees the slot that held the matched key.
-                if(f[i] == keyInGameOne){
+                if(keysOnScreen[i] == keyInGameOne){
                     busyOne = false;
                 } else{
                     busyTwo = false;
                 }
                 // Each hit adds 2, so 38 hits reach 76% and pass the 75% success mark.
                 percentageTotalWeir += 2;
-                Destroy(f[i]);
+                Destroy(keysOnScreen[i]);
                 // The water rises 0.3 per hit while below 100; reaching 100 ends the game.
                 if(percentageTotalWeir < 100){
                     waterPlane.transform.position = new Vector2(waterPlane.transform.position.x ,waterPlane.transform.position.y + 0.3f);
